@@ -31,8 +31,9 @@ namespace ZENNOLOR.Homepage.Client.Shared.Components
             builder.OpenElement(8, "li");
             builder.OpenComponent<NavLink>(9);
             builder.AddComponentParameter(10, "href", "/");
-            // NavLink adds its active class when the current URL matches href. With the default
-            // match rule, "/" is active only on the home page, not under "/blog".
+            // NavLink adds its active class when the current URL matches href. The default match
+            // rule is a prefix, which "/" matches everywhere: All keeps HOME to the home page.
+            builder.AddComponentParameter(75, "Match", NavLinkMatch.All);
             builder.AddAttribute(11, "ChildContent", (RenderFragment)(child => child.AddContent(12, "HOME")));
             builder.CloseComponent();
             builder.CloseElement();
@@ -87,6 +88,7 @@ namespace ZENNOLOR.Homepage.Client.Shared.Components
             builder.OpenElement(44, "li");
             builder.OpenComponent<NavLink>(45);
             builder.AddComponentParameter(46, "href", "/");
+            builder.AddComponentParameter(76, "Match", NavLinkMatch.All);
             builder.AddAttribute(47, "ChildContent", (RenderFragment)(child => child.AddContent(48, "HOME")));
             builder.CloseComponent();
             builder.CloseElement();
