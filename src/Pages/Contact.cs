@@ -225,8 +225,8 @@ namespace ZENNOLOR.Homepage.Client.Pages
         }
 
         /// <summary>
-        /// async void because it is passed as a plain handler. Exceptions rethrown here are not
-        /// awaited by the caller and surface as unhandled errors in the renderer.
+        /// async void because it is passed as a plain handler. Nothing awaits it, so a failed
+        /// request is caught here and shown as the failure alert.
         /// </summary>
         private async void SubmitContactForm(Microsoft.AspNetCore.Components.Forms.EditContext context)
         {
@@ -250,11 +250,9 @@ namespace ZENNOLOR.Homepage.Client.Pages
                 }
                 catch
                 {
-                    // Set before rethrowing so the failed state is recorded. Because the exception
-                    // propagates, the StateHasChanged call after this block is skipped on this
-                    // path.
+                    // A request that fails outright counts as failure too, and the form keeps its
+                    // contents.
                     _submitState = false;
-                    throw; 
                 }
             }
 
