@@ -118,7 +118,9 @@ namespace ZENNOLOR.Homepage.Client.Pages
             {
 
                 // Only the first page of ten posts is requested. There is no further paging here.
+                _loadingScreen.SetLoading(true);
                 var dj = await Http.GetStringAsync("/api/blog?page=1&pageSize=10");
+                _loadingScreen.SetLoading(false);
                 var posts = JsonConvert.DeserializeObject<PagedList<BlogPostDto>>(dj);
                 _posts = posts!.Data;
                 

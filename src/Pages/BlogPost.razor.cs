@@ -139,7 +139,9 @@ namespace ZENNOLOR.Homepage.Client.Pages
             {
                 if (PostId != _post.Id)
                 {
+                    _loadingScreen.SetLoading(true);
                     var pos = await Http.GetStringAsync("/api/blog/" + PostId.ToString());
+                    _loadingScreen.SetLoading(false);
                     _post = JsonConvert.DeserializeObject<BlogPostDto>(pos);
                     Layout.Reset();
                     Layout.SetBlog(_post);
@@ -162,7 +164,9 @@ namespace ZENNOLOR.Homepage.Client.Pages
             // key used by the list page.
             if (!ApplicationState.TryTakeFromJson<BlogPostDto>("blogpost", out var restored))
             {
+                _loadingScreen.SetLoading(true);
                 var pos = await Http.GetStringAsync("/api/blog/" + PostId.ToString());
+                _loadingScreen.SetLoading(false);
                 _post = JsonConvert.DeserializeObject<BlogPostDto>(pos);
                 Layout.Reset();
             }
