@@ -176,20 +176,20 @@ namespace ZENNOLOR.Homepage.Tests
         }
 
         [Fact]
-        public void Spinner_is_shown_by_the_service_and_taken_over_by_a_new_view()
+        public async Task Spinner_is_shown_by_the_service_and_taken_over_by_a_new_view()
         {
             using var ctx = StandIn.Browser(standIn.CreateClient());
             var loadingScreen = ctx.Services.GetRequiredService<ILoadingScreenService>();
             var home = ctx.Render<HomepageLayout>();
 
-            home.InvokeAsync(() => loadingScreen.SetLoading(true));
+            await home.InvokeAsync(() => loadingScreen.SetLoading(true));
             Assert.Single(home.FindAll(".preloader-background"));
             Assert.Equal(new object?[] { true }, LoadingStates(ctx));
 
             var main = ctx.Render<MainLayout>();
             Assert.Single(main.FindAll(".preloader-background"));
 
-            main.InvokeAsync(() => loadingScreen.SetLoading(false));
+            await main.InvokeAsync(() => loadingScreen.SetLoading(false));
             Assert.Empty(main.FindAll(".preloader-background"));
             Assert.Single(home.FindAll(".preloader-background"));
         }

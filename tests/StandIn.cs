@@ -27,6 +27,8 @@ namespace ZENNOLOR.Homepage.Tests
         /// </summary>
         public static BunitContext Browser(HttpClient http)
         {
+            // The first requests to the stand-in can take more than bUnit's default second.
+            BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
             var ctx = new BunitContext();
             ctx.JSInterop.Mode = JSRuntimeMode.Loose;
             Client.Program.AddServices(ctx.Services, "http://localhost/");
