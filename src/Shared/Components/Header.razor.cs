@@ -130,7 +130,7 @@ namespace ZENNOLOR.Homepage.Client.Shared.Components
             builder.AddAttribute(72, "class", "hamburger");
             // Creating the callback with this as receiver makes the component re-render after the
             // handler finishes.
-            builder.AddAttribute(73, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Borgir));
+            builder.AddAttribute(73, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ToggleHamburgerMenu));
             builder.AddMarkupContent(74, "<svg width=\"45\" height=\"45\" viewBox=\"0 0 100 100\"><path class=\"line line1\" d=\"M 20,29.000046 H 80.000231 C 80.000231,29.000046 94.498839,28.817352 94.532987,66.711331 94.543142,77.980673 90.966081,81.670246 85.259173,81.668997 79.552261,81.667751 75.000211,74.999942 75.000211,74.999942 L 25.000021,25.000058\"></path>\r\n                <path class=\"line line2\" d=\"M 20,50 H 80\"></path>\r\n                <path class=\"line line3\" d=\"M 20,70.999954 H 80.000231 C 80.000231,70.999954 94.498839,71.182648 94.532987,33.288669 94.543142,22.019327 90.966081,18.329754 85.259173,18.331003 79.552261,18.332249 75.000211,25.000058 75.000211,25.000058 L 25.000021,74.999942\"></path></svg>");
             // These close the button, the hamburger-menu div and the navbar nav that was opened
             // first.
@@ -143,7 +143,7 @@ namespace ZENNOLOR.Homepage.Client.Shared.Components
         /// Showing and hiding the mobile menu is done by the page script. A JS function named
         /// hamburgerMenuToggle must be loaded, or the awaited call throws.
         /// </summary>
-        private async Task Borgir()
+        private async Task ToggleHamburgerMenu()
         {
             await JSR.InvokeVoidAsync("hamburgerMenuToggle");
         }
