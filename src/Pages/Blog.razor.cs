@@ -119,9 +119,9 @@ namespace ZENNOLOR.Homepage.Client.Pages
 
                 // Only the first page of ten posts is requested. There is no further paging here.
                 _loadingScreen.SetLoading(true);
-                var dj = await Http.GetStringAsync("/api/blog?page=1&pageSize=10");
+                var json = await Http.GetStringAsync("/api/blog?page=1&pageSize=10");
                 _loadingScreen.SetLoading(false);
-                var posts = JsonConvert.DeserializeObject<PagedList<BlogPostDto>>(dj);
+                var posts = JsonConvert.DeserializeObject<PagedList<BlogPostDto>>(json);
                 _posts = posts!.Data;
                 
                 // The layout is reset only after a fresh fetch, not when the data was restored

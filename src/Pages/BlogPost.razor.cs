@@ -140,9 +140,9 @@ namespace ZENNOLOR.Homepage.Client.Pages
                 if (PostId != _post.Id)
                 {
                     _loadingScreen.SetLoading(true);
-                    var pos = await Http.GetStringAsync("/api/blog/" + PostId.ToString());
+                    var json = await Http.GetStringAsync("/api/blog/" + PostId.ToString());
                     _loadingScreen.SetLoading(false);
-                    _post = JsonConvert.DeserializeObject<BlogPostDto>(pos);
+                    _post = JsonConvert.DeserializeObject<BlogPostDto>(json);
                     Layout.Reset();
                     Layout.SetBlog(_post);
                     
@@ -165,9 +165,9 @@ namespace ZENNOLOR.Homepage.Client.Pages
             if (!ApplicationState.TryTakeFromJson<BlogPostDto>("blogpost", out var restored))
             {
                 _loadingScreen.SetLoading(true);
-                var pos = await Http.GetStringAsync("/api/blog/" + PostId.ToString());
+                var json = await Http.GetStringAsync("/api/blog/" + PostId.ToString());
                 _loadingScreen.SetLoading(false);
-                _post = JsonConvert.DeserializeObject<BlogPostDto>(pos);
+                _post = JsonConvert.DeserializeObject<BlogPostDto>(json);
                 Layout.Reset();
             }
             else

@@ -236,10 +236,10 @@ namespace ZENNOLOR.Homepage.Client.Pages
             {
                 try
                 {
-                    var getResp = await Http.PostAsJsonAsync<ContactFormMessageDto>("/api/contact", _model);
+                    var response = await Http.PostAsJsonAsync<ContactFormMessageDto>("/api/contact", _model);
                     // Any non-2xx reply counts as failure, and the form keeps its contents so the
                     // user can retry.
-                    _submitState = getResp.IsSuccessStatusCode; 
+                    _submitState = response.IsSuccessStatusCode; 
 
                     if(_submitState == true)
                     {
