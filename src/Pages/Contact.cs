@@ -228,7 +228,7 @@ namespace ZENNOLOR.Homepage.Client.Pages
         /// async void because it is passed as a plain handler. Nothing awaits it, so a failed
         /// request is caught here and shown as the failure alert.
         /// </summary>
-        private async void SubmitContactForm(Microsoft.AspNetCore.Components.Forms.EditContext context)
+        private async void SubmitContactForm(EditContext context)
         {
             // Invalid input sends nothing and leaves _submitState unchanged. The re-render below
             // still shows the validation messages.

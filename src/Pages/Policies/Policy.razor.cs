@@ -73,7 +73,7 @@ public class Policy : ComponentBase
             else {
                 // Unknown slugs send the visitor to the list and leave any previously shown policy
                 // in place.
-                NavManager.NavigateTo($"/policies");
+                NavManager.NavigateTo("/policies");
             }
         }
     }
